@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary> Safe Block where the game starts. </summary>
+public class StartBlock : ABlock
+{
+}
