@@ -47,6 +47,7 @@ public class CameraBackgroundPlane : CachedMonoBehaviour
 	/// <param name="cam"> The camera with the position target. </param>
 	public void UpdatePosition(CameraController cam)
 	{
+		Transform.localPosition = m_InitialPosition + cam.Transform.position * OFFSET_VALUE;
 	}
 
 	private void OnValidate()

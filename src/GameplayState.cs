@@ -249,7 +249,7 @@ public class GameplayState : AGameState
 	private void HandleRestartRequested()
 	{
 		// Restart is ignored while the forced undo plays, so it cannot cut that sequence short.
-		if (FSM.CurrentStateId != (int)EGameStateID.GameplayForceUndo)
+		if (FSM.CurrentStateId != (int)EGameStateID.PlayForceUndo)
 		{
 			GolfManager.PlaySFX(ESFXType.Restart);
 

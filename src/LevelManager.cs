@@ -56,6 +56,8 @@ public class LevelManager : AModule
 
 	private LoadLevelCommand m_LoadLevelCommand;
 	private ListLevelsCommand m_ListLevelsCommand;
+	private MoveBallCommand m_MoveBallCommand;
+	private AddCardCommand m_AddCardCommand;
 
 	protected override void HandleInitialization()
 	{
@@ -130,7 +132,7 @@ public class LevelManager : AModule
     /// The executed card is cleared first, so listeners of OnCardRemoved never see it still set.
     /// OnCardRemoved fires only when the card was in the hand.
     /// </summary>
-    public void RemoveCard(Card card, bool force)
+    public void RemoveCard(Card card, bool force = false)
     {
 		if (CurrentExecutedCard == card)
 		{
@@ -466,6 +468,12 @@ public class LevelManager : AModule
 
 			m_ListLevelsCommand = new ListLevelsCommand(console);
 			console.AddCommand(m_ListLevelsCommand);
+
+			m_MoveBallCommand = new MoveBallCommand(console);
+			console.AddCommand(m_MoveBallCommand);
+
+			m_AddCardCommand = new AddCardCommand(console);
+			console.AddCommand(m_AddCardCommand);
 		}
 	}
 
@@ -481,6 +489,18 @@ public class LevelManager : AModule
         {
             m_ListLevelsCommand.Console.RemoveCommand(m_ListLevelsCommand);
             m_ListLevelsCommand = null;
+        }
+
+        if (m_MoveBallCommand != null)
+        {
+            m_MoveBallCommand.Console.RemoveCommand(m_MoveBallCommand);
+            m_MoveBallCommand = null;
+        }
+
+        if (m_AddCardCommand != null)
+        {
+            m_AddCardCommand.Console.RemoveCommand(m_AddCardCommand);
+            m_AddCardCommand = null;
         }
     }
 }

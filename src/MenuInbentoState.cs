@@ -74,5 +74,6 @@ public class MenuInbentoState : AGameState
     private void HandleStoreRequested()
     {
         GolfManager.PlaySFX(ESFXType.ButtonClick);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? APPSTORE_URL : PLAYSTORE_URL);
     }
 }

@@ -17,6 +17,7 @@ public class UIMainMenuHorizontalPanel : AUIMainMenuPanel
 	protected override void InitializeButtons()
 	{
 		base.InitializeButtons();
+		m_AchievementButton = InstantiateButton(m_AchievementMenuData, HandleAchievementMenuClicked);
 
 		// The quit button is added after the base buttons, and only when PlatformCheck.IsTablet is
 		// false.

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AchievementsManager
+{
+	public void ShowUI()
+	{
+		Social.ShowAchievementsUI();
+	}
+}

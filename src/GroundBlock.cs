@@ -1,0 +1,4 @@
+/// <summary> Plain safe block. </summary>
+public class GroundBlock : ABlock
+{
+}

@@ -1,0 +1,9 @@
+namespace SolneVel
+{
+	/// <summary>
+	/// One page of a UICarousel.
+	/// </summary>
+	public abstract class AUICarouselElement : AUIBehaviour
+	{
+	}
+}

@@ -1,0 +1,5 @@
+using SolneVel;
+
+public class UIGolfButton : UIButton
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary> Colours of a world. </summary>
+public class WorldPaletteData : ScriptableObject
+{
+	public Color BackgroundColor;
+}

@@ -1,0 +1,22 @@
+// Stand-in for PowerConsole: a console reply, its kind and text.
+namespace ProceduralLevel.PowerConsole
+{
+	public enum EMessageType
+	{
+		NORMAL,
+		WARNING,
+		ERROR
+	}
+
+	public class Message
+	{
+		public EMessageType Type { get; }
+		public string Text { get; }
+
+		public Message(EMessageType type, string text)
+		{
+			Type = type;
+			Text = text;
+		}
+	}
+}

@@ -1,0 +1,50 @@
+// Stand-in for Simple Localization: a TMP text that shows its key's text in the current language.
+using TMPro;
+using UnityEngine;
+
+namespace Assets.SimpleLocalization
+{
+	public class LocalizedTMP_Text : TMP_Text
+	{
+		[SerializeField]
+		private string m_LocalizationKey = null;
+
+		public void SetKey(string localizationKey)
+		{
+			m_LocalizationKey = localizationKey;
+			Localize();
+		}
+
+		public void SetText(string text, bool isKey)
+		{
+			if (isKey)
+			{
+				SetKey(text);
+			}
+			else
+			{
+				m_LocalizationKey = null;
+				this.text = text;
+			}
+		}
+
+		private void Start()
+		{
+			LocalizationManager.LocalizationChanged += Localize;
+			Localize();
+		}
+
+		private void OnDestroy()
+		{
+			LocalizationManager.LocalizationChanged -= Localize;
+		}
+
+		private void Localize()
+		{
+			if (this == null)
+				LocalizationManager.LocalizationChanged -= Localize;
+			else if (!string.IsNullOrEmpty(m_LocalizationKey))
+				text = LocalizationManager.Localize(m_LocalizationKey);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Taptic plugin: haptic feedback, printed as one line per call.
+namespace TapticPlugin
+{
+	public enum ImpactFeedback
+	{
+		Light,
+		Medium,
+		Heavy
+	}
+
+	public static class TapticManager
+	{
+		public static void Impact(ImpactFeedback feedback)
+		{
+			System.Console.WriteLine("[haptic] " + feedback);
+		}
+
+		public static void Selection()
+		{
+			System.Console.WriteLine("[haptic] Selection");
+		}
+	}
+}
