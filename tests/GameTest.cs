@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+
+/// <summary> Boots the game as the host does, with a fresh save, and runs host lines capturing what they print. </summary>
+public abstract class GameTest
+{
+	protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+	protected string Boot(string screen = "1920x1080")
+	{
+		return Capture(() => GameHost.Boot(new[] { "--screen", screen, "--save", SaveDir }));
+	}
+
+	/// <summary> Runs each line as the host does; returns everything printed. </summary>
+	protected string Run(params string[] lines)
+	{
+		return Capture(() => { foreach (string line in lines) GameHost.Run(line); });
+	}
+
+	protected static string Show()
+	{
+		return GameHost.Show();
+	}
+
+	private static string Capture(Action action)
+	{
+		TextWriter previous = Console.Out;
+		var writer = new StringWriter();
+		Console.SetOut(writer);
+		try { action(); }
+		finally { Console.SetOut(previous); }
+		return writer.ToString();
+	}
+}
