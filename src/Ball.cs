@@ -154,6 +154,7 @@ public class Ball : CachedMonoBehaviour
 		if (resetState)
 		{
 			AbsorbMove();
+			LastSafeBlock = block;
 		}
 	}
 

@@ -48,7 +48,6 @@ public class Level
 		if (start != null)
 		{
 			ball.ForcePosition(start, true);
-			ball.LastSafeBlock = start;
 		}
 	}
 
