@@ -143,7 +143,7 @@ public static class GameHost
 
 	// ---- SHOW
 
-	/// <summary> The screen as text: scene, panels, selection, buttons, texts, and in a level its board, hand and state. </summary>
+	/// <summary> The screen as text: scene, panels, selection, buttons, texts, and in a level its board, hand, state and camera. </summary>
 	public static string Show()
 	{
 		var panels = new List<string>();
@@ -184,6 +184,12 @@ public static class GameHost
 				state = parent.FSM.GetCurrentState();
 			show.AppendLine(string.Format("level: {0} moves={1} completed={2} state={3}", level.Data.name, game.LevelMgr.CurrentUndoStack.Count,
 				level.IsCompleted ? "true" : "false", state != null ? ((EGameStateID)state.ID).ToString() : "none"));
+
+			Camera cam = game.Camera.GetComponent<Camera>();
+			Func<Vector3, string> at = v => FormattableString.Invariant($"{v.x:0.###},{v.y:0.###}");
+			string color = string.Concat(new[] { cam.backgroundColor.r, cam.backgroundColor.g, cam.backgroundColor.b }.Select(c => ((int)Math.Round(c * 255)).ToString("X2")));
+			IEnumerable<string> playing = game.Camera.GetComponentsInChildren<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name);
+			show.AppendLine(FormattableString.Invariant($"camera: size={cam.orthographicSize:0.###} at={at(cam.transform.position)} background=#{color} plane at={at(game.GetComponentInChildren<CameraBackgroundPlane>().Transform.position)} playing={string.Join(",", playing)}"));
 		}
 		return show.ToString();
 	}

@@ -33,6 +33,7 @@ public class PlayVictoryState : AGameState
 		m_GameMgr = GolfManager.Instance.Game;
 
 		LevelData level = m_GameMgr.LevelMgr.CurrentLevel.Data;
+		bool wasWorldCompleted = level.ParentWorld == null || level.ParentWorld.AreAllLevelsCompleted();
 		GolfManager.Instance.Save.SetLevelCompleted(level);
 
 		m_Panel = m_GameMgr.UI.VictoryPanel;
@@ -40,7 +41,7 @@ public class PlayVictoryState : AGameState
 		m_Binder.Bind(m_Panel.OnLevelSelectClicked, HandleLevelSelectRequested);
 		m_Panel.Show();
 
-		if (level.ParentWorld != null && level.ParentWorld.AreAllLevelsCompleted() && m_GameMgr.Camera != null)
+		if (!wasWorldCompleted && level.ParentWorld.AreAllLevelsCompleted() && m_GameMgr.Camera != null)
 		{
 			m_GameMgr.Camera.PlayWorldEndConfetti();
 		}
