@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary> Boots the game as the host does, with a fresh save, and runs host lines capturing what they print. </summary>
 public abstract class GameTest
