@@ -6,7 +6,6 @@ public abstract class ABlock : CachedMonoBehaviour
 {
 	#region Properties
 
-	public BlockData Data { get; private set; }
 	public Level Level { get; private set; }
 	public int X { get; private set; }
 	public int Y { get; private set; }
@@ -34,7 +33,6 @@ public abstract class ABlock : CachedMonoBehaviour
 
 	public void Initialize(BlockData data, Level level)
 	{
-		Data = data;
 		Level = level;
 		X = data.X;
 		Y = data.Y;

@@ -29,18 +29,13 @@ public abstract class AUIMainMenuPanel : AUIPanel
 
     private UIMainMenuSideButton        m_LevelSelectButton;
     private UIMainMenuSideButton        m_OptionsButton;
-    private bool                        m_ButtonsInitialized;
 
     public override void Initialize()
     {
         base.Initialize();
 
-        if (!m_ButtonsInitialized)
-        {
-            m_ButtonsInitialized = true;
-            m_ButtonTemplate.gameObject.SetActive(false);
-            InitializeButtons();
-        }
+        m_ButtonTemplate.gameObject.SetActive(false);
+        InitializeButtons();
     }
 
     protected virtual void InitializeButtons()

@@ -150,12 +150,8 @@ public class Ball : CachedMonoBehaviour
 		CurrentLogicBlock = block;
 		Transform.localPosition = block.BallPosition;
 		InAir = false;
-
-		if (resetState)
-		{
-			AbsorbMove();
-			LastSafeBlock = block;
-		}
+		AbsorbMove();
+		LastSafeBlock = block;
 	}
 
 	public void SetOutOfBounds(bool outOfBounds)

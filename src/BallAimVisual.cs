@@ -3,20 +3,11 @@ using UnityEngine;
 /// <summary> Marker that shows where the ball is aimed. </summary>
 public class BallAimVisual : MonoBehaviour
 {
-	#region Properties
-
-	public EDirection Direction { get; private set; }
-	public bool IsVisible { get { return gameObject.activeSelf; } }
-
-	#endregion
-
 	#region Functions
 
 	/// <summary> Places the marker on the neighbouring tile in dir. </summary>
 	public void SetDirection(EDirection dir)
 	{
-		Direction = dir;
-
 		Vector3 offset = Vector3.zero;
 		switch (dir)
 		{

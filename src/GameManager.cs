@@ -35,7 +35,6 @@ public class GameManager : ASceneManager
 	public CameraController Camera { get { return m_Camera; } }
 	public GameUIManager UI { get { return m_UI; } }
 	public GameFlow Flow { get { return m_Flow; } }
-	public AudioManager Audio { get { return m_Audio; } }
 	public ConsoleView ConsoleView { get { return m_ConsoleView; } }
 
 	// -------------------------------------------------- UNITY MESSAGES

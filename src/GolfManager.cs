@@ -12,7 +12,6 @@ public class GolfManager : MonoBehaviour
 
 	public GameManager Game { get; private set; }
 	public MenuManager Menu { get; private set; }
-	public CreditsManager Credits { get; private set; }
 	public AudioManager Audio { get; private set; }
 	public SaveManager Save { get; private set; }
 	public AchievementsManager Achievements { get; private set; }
@@ -55,7 +54,6 @@ public class GolfManager : MonoBehaviour
 
 	public void RegisterCredits(CreditsManager credits)
 	{
-		Credits = credits;
 		credits.Initialize();
 	}
 

@@ -13,11 +13,6 @@ namespace SolneVel
 			get { return true; }
 		}
 
-		public bool IsVisible
-		{
-			get { return gameObject.activeSelf; }
-		}
-
 		protected virtual void Awake()
 		{
 		}
@@ -55,14 +50,9 @@ namespace SolneVel
 		public void Hide(bool animate = true, bool force = false)
 		{
 			gameObject.SetActive(false);
-			HandleHide();
 		}
 
 		protected virtual void HandleShow()
-		{
-		}
-
-		protected virtual void HandleHide()
 		{
 		}
 	}

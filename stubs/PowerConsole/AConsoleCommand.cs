@@ -5,13 +5,11 @@ namespace ProceduralLevel.PowerConsole
 	{
 		public ConsoleInstance Console { get; }
 		public string Name { get; }
-		public string Description { get; }
 
 		protected AConsoleCommand(ConsoleInstance console, string name, string description, bool isHidden)
 		{
 			Console = console;
 			Name = name;
-			Description = description;
 		}
 	}
 }

@@ -4,7 +4,6 @@ namespace ProceduralLevel.PowerConsole
 	public enum EMessageType
 	{
 		NORMAL,
-		WARNING,
 		ERROR
 	}
 

@@ -13,11 +13,6 @@ namespace Rewired
 			return m_Down.Contains(actionName);
 		}
 
-		public bool GetButton(string actionName)
-		{
-			return m_Down.Contains(actionName);
-		}
-
 		public float GetAxis(string actionName)
 		{
 			float value;

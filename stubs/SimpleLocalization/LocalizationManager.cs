@@ -1,5 +1,4 @@
 // Stand-in for Simple Localization: texts by key and language, read from a CSV table.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -12,8 +11,6 @@ namespace Assets.SimpleLocalization
 		private static string m_Language = "English";
 		private static Dictionary<string, Dictionary<string, string>> m_Dictionary;
 
-		public static event Action LocalizationChanged;
-
 		public static string CsvPath
 		{
 			get { return m_CsvPath; }
@@ -23,7 +20,6 @@ namespace Assets.SimpleLocalization
 		public static string Language
 		{
 			get { return m_Language; }
-			set { m_Language = value; LocalizationChanged?.Invoke(); }
 		}
 
 		public static Dictionary<string, string> GetLanguage(string language)

@@ -30,20 +30,12 @@ namespace Assets.SimpleLocalization
 
 		private void Start()
 		{
-			LocalizationManager.LocalizationChanged += Localize;
 			Localize();
-		}
-
-		private void OnDestroy()
-		{
-			LocalizationManager.LocalizationChanged -= Localize;
 		}
 
 		private void Localize()
 		{
-			if (this == null)
-				LocalizationManager.LocalizationChanged -= Localize;
-			else if (!string.IsNullOrEmpty(m_LocalizationKey))
+			if (this != null && !string.IsNullOrEmpty(m_LocalizationKey))
 				text = LocalizationManager.Localize(m_LocalizationKey);
 		}
 	}

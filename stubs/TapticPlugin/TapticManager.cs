@@ -3,9 +3,7 @@ namespace TapticPlugin
 {
 	public enum ImpactFeedback
 	{
-		Light,
-		Medium,
-		Heavy
+		Medium
 	}
 
 	public static class TapticManager

@@ -9,11 +9,8 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		IPhonePlayer = 8
 	}
 
 	public static class Application
@@ -32,9 +29,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-
-		public static bool isMobilePlatform => platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android;
+		public static RuntimePlatform platform { get; } = RuntimePlatform.WindowsPlayer;
 
 		public static void Quit()
 		{
@@ -57,23 +52,11 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 
-		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-
 		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
 		public static void SetInt(string key, int value) => Set(key, value);
 
-		public static void SetFloat(string key, float value) => Set(key, value);
-
 		public static void SetString(string key, string value) => Set(key, value);
-
-		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-
-		public static void DeleteKey(string key)
-		{
-			if (Prefs.Remove(key))
-				Save();
-		}
 
 		public static void DeleteAll()
 		{
@@ -147,10 +130,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) => Console.WriteLine(message);
-
-		public static void LogWarning(object message) => Console.WriteLine(message);
-
 		public static void LogError(object message) => Console.WriteLine(message);
 	}
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public float volume { get; set; } = 1f;
 
-		public bool loop { get; set; }
-
 		public bool isPlaying => m_Playing;
 
 		public void Play()
@@ -39,12 +37,6 @@ namespace UnityEngine
 				m_Playing = false;
 				Console.WriteLine("[audio] stop " + clip?.name);
 			}
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			if (clip != null && isActiveAndEnabled)
-				Console.WriteLine("[audio] play " + clip.name);
 		}
 
 		private void OnDisable() => m_Playing = false;

@@ -96,7 +96,7 @@ namespace UnityEngine
 			Time.s_FrameCount = 0;
 			SceneManager.Clear();
 			EventSystem.s_Systems.Clear();
-			Input.Clear();
+			Input.EndFrame();
 			PlayerPrefs.s_Prefs = null;
 			Application.Clear();
 		}
@@ -273,7 +273,6 @@ namespace UnityEngine
 			c.m_Child = yielded as Coroutine ?? (yielded is IEnumerator nested ? c.m_Owner.StartCoroutine(nested) : null);
 			if (!(c.m_Child is null))
 				c.m_Child.m_Parent = c;
-			c.m_ResumeTime = yielded is WaitForSeconds wait ? Time.s_Time + wait.m_Seconds : 0;
 		}
 
 		private static void StepCoroutines()
@@ -282,7 +281,7 @@ namespace UnityEngine
 			{
 				if (c.m_Owner.m_Destroyed || !c.m_Owner.m_GameObject.activeInHierarchy)
 					c.m_Done = true;
-				if (!c.m_Done && c.m_Frame != Time.s_FrameCount && (c.m_Child is null || c.m_Child.m_Done) && Time.s_Time + 1e-6 >= c.m_ResumeTime)
+				if (!c.m_Done && c.m_Frame != Time.s_FrameCount && (c.m_Child is null || c.m_Child.m_Done))
 					Step(c);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
@@ -297,11 +296,5 @@ namespace UnityEngine
 		public static float time => (float)s_Time;
 
 		public static float deltaTime => 1f / 60f;
-
-		public static float unscaledDeltaTime => deltaTime;
-
-		public static float fixedDeltaTime => deltaTime;
-
-		public static int frameCount => s_FrameCount;
 	}
 }

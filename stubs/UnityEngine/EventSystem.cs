@@ -10,8 +10,6 @@ namespace UnityEngine.EventSystems
 
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
@@ -28,8 +26,6 @@ namespace UnityEngine.EventSystems
 
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
-	public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-
 	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { }
@@ -37,13 +33,6 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton
-		{
-			Left,
-			Right,
-			Middle
-		}
-
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public Vector2 position { get; set; }
@@ -51,8 +40,6 @@ namespace UnityEngine.EventSystems
 		public Vector2 delta { get; set; }
 
 		public Vector2 pressPosition { get; set; }
-
-		public InputButton button { get; set; }
 	}
 
 	public class EventSystem : MonoBehaviour
@@ -100,14 +87,12 @@ namespace UnityEngine.EventSystems
 						if (c is IPointerDownHandler || c is IBeginDragHandler || c is IDragHandler || c is IEndDragHandler || c is IPointerUpHandler)
 							targets.Add(c);
 			var data = new PointerEventData(this) { position = from, pressPosition = from };
-			Input.s_MousePosition = from;
 			Send<IPointerDownHandler>(targets, h => h.OnPointerDown(data));
 			Send<IBeginDragHandler>(targets, h => h.OnBeginDrag(data));
 			for (int i = 1; i <= 10; i++)
 			{
 				data.delta = (to - from) / 10f;
 				data.position = from + (to - from) * (i / 10f);
-				Input.s_MousePosition = data.position;
 				Send<IDragHandler>(targets, h => h.OnDrag(data));
 			}
 			data.delta = Vector2.zero;

@@ -53,9 +53,8 @@ namespace UnityEngine
 				return transform;
 			}
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-					if (needed != null && GetComponent(needed) is null)
-						AddComponent(needed);
+				if (require.m_Type0 != null && GetComponent(require.m_Type0) is null)
+					AddComponent(require.m_Type0);
 			var component = (Component)Activator.CreateInstance(type, true);
 			component.m_GameObject = this;
 			m_Components.Add(component);
@@ -129,17 +128,6 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return m_Enabled; }
-			set
-			{
-				if (m_Enabled != value)
-				{
-					m_Enabled = value;
-					if (value)
-						Engine.Wake(this);
-					else
-						Engine.Disable(this);
-				}
-			}
 		}
 
 		public bool isActiveAndEnabled => m_Enabled && m_GameObject.activeInHierarchy;
@@ -156,10 +144,6 @@ namespace UnityEngine
 			if (!(routine is null))
 				routine.m_Done = true;
 		}
-
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 	}
 
 	public sealed class Coroutine
@@ -168,18 +152,7 @@ namespace UnityEngine
 		internal IEnumerator m_Routine;
 		internal Coroutine m_Child;
 		internal Coroutine m_Parent;
-		internal double m_ResumeTime;
 		internal int m_Frame;
 		internal bool m_Done;
-	}
-
-	public sealed class WaitForSeconds
-	{
-		internal readonly float m_Seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			m_Seconds = seconds;
-		}
 	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public static float Abs(float f) => Math.Abs(f);
 
-		public static int Abs(int value) => Math.Abs(value);
-
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
 		public static float Round(float f) => (float)Math.Round(f);
@@ -25,26 +23,13 @@ namespace UnityEngine
 
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 
-		public static float Min(float a, float b) => a < b ? a : b;
-
 		public static int Min(int a, int b) => a < b ? a : b;
 
-		public static float Max(float a, float b) => a > b ? a : b;
-
 		public static int Max(int a, int b) => a > b ? a : b;
-
-		public static bool Approximately(float a, float b) => Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
 		}
 	}
 
@@ -61,39 +46,15 @@ namespace UnityEngine
 
 		public static Vector2 zero => new Vector2(0f, 0f);
 
-		public static Vector2 one => new Vector2(1f, 1f);
-
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-		public Vector2 normalized => magnitude > 1E-05f ? this / magnitude : zero;
-
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-
-		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1E-05f;
-
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-
-		public override bool Equals(object other) => other is Vector2 v && x == v.x && y == v.y;
-
-		public override int GetHashCode() => HashCode.Combine(x, y);
 	}
 
 	public struct Vector3
@@ -113,33 +74,13 @@ namespace UnityEngine
 
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 
-		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-		public Vector3 normalized => magnitude > 1E-05f ? this / magnitude : zero;
-
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
-
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-
-		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1E-05f;
-
-		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-		public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
-
-		public override int GetHashCode() => HashCode.Combine(x, y, z);
 	}
 
 	public struct Color
@@ -160,10 +101,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static Color Lerp(Color a, Color b, float t)
 		{

@@ -43,10 +43,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, true);
 
-		public static Object Instantiate(Object original) => Clone(original, null, false);
-
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, true);
-
 		public static void Destroy(Object obj)
 		{
 			if (obj)
@@ -60,16 +56,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.m_GameObject;
 			if (!(go is null))
 				go.m_DontDestroy = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Engine.s_Objects.ToArray())
-				if (go.activeInHierarchy && !go.IsAsset)
-					foreach (Component c in go.m_Components)
-						if (c is T t)
-							return t;
-			return null;
 		}
 
 		// ---- COPY

@@ -6,30 +6,13 @@ namespace UnityEngine
 {
 	public sealed class Sprite : Object
 	{
-		public Sprite(string name)
-		{
-			m_Name = name;
-		}
 	}
 
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
 
-		public bool orthographic { get; set; }
-
 		public float orthographicSize { get; set; } = 5f;
-
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in Engine.s_Objects)
-					if (go.activeInHierarchy && !go.IsAsset && go.GetComponent<Camera>() is Camera cam && cam.enabled)
-						return cam;
-				return null;
-			}
-		}
 	}
 
 	public class Renderer : Component
@@ -39,9 +22,6 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
-
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Animator : Behaviour
@@ -51,10 +31,6 @@ namespace UnityEngine
 		public bool isInitialized => m_Awoken && isActiveAndEnabled;
 
 		public void SetTrigger(string name) => m_Parameters[name] = true;
-
-		public void SetBool(string name, bool value) => m_Parameters[name] = value;
-
-		public bool GetBool(string name) => m_Parameters.TryGetValue(name, out bool value) && value;
 
 		public void Rebind() => m_Parameters.Clear();
 	}
@@ -66,8 +42,6 @@ namespace UnityEngine
 		private bool m_Emitting = true;
 
 		public bool isPlaying => m_Playing;
-
-		public int particleCount => m_HasParticles ? 1 : 0;
 
 		public EmissionModule emission => new EmissionModule(this);
 
@@ -92,7 +66,6 @@ namespace UnityEngine
 
 			public bool enabled
 			{
-				get { return m_System.m_Emitting; }
 				set { m_System.m_Emitting = value; }
 			}
 		}

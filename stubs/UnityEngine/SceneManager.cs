@@ -7,14 +7,11 @@ namespace UnityEngine
 {
 	public class AsyncOperation
 	{
-		public bool isDone { get; internal set; }
 	}
 }
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
@@ -22,8 +19,7 @@ namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
 	{
-		Single,
-		Additive
+		Single
 	}
 
 	public struct Scene
@@ -35,7 +31,6 @@ namespace UnityEngine.SceneManagement
 	{
 		private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
 		private static string s_Pending;
-		private static AsyncOperation s_PendingOperation;
 		private static Scene s_Active;
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
@@ -52,7 +47,7 @@ namespace UnityEngine.SceneManagement
 				return null;
 			}
 			s_Pending = sceneName;
-			return s_PendingOperation = new AsyncOperation();
+			return new AsyncOperation();
 		}
 
 		internal static void LoadPending()
@@ -66,7 +61,6 @@ namespace UnityEngine.SceneManagement
 					Object.DestroyImmediate(go);
 			s_Active = new Scene { name = name };
 			Engine.Build(s_Builders[name]);
-			s_PendingOperation.isDone = true;
 			sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
 			Console.WriteLine("[scene] " + name);
 		}

@@ -22,11 +22,7 @@ namespace UnityEngine
 			set { m_LocalPosition = m_Parent is null ? value : value - m_Parent.position; }
 		}
 
-		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-
-		public int childCount => m_Children.Count;
-
-		public Transform GetChild(int index) => m_Children[index];
+		public Transform parent { get { return m_Parent; } }
 
 		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
@@ -41,22 +37,6 @@ namespace UnityEngine
 				position = world;
 			Engine.Refresh(m_GameObject, was);
 		}
-
-		public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.m_Children.IndexOf(this);
-
-		public void SetSiblingIndex(int index)
-		{
-			if (!(m_Parent is null))
-			{
-				List<Transform> siblings = m_Parent.m_Children;
-				siblings.Remove(this);
-				siblings.Insert(Math.Clamp(index, 0, siblings.Count), this);
-			}
-		}
-
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		internal void MoveTo(Transform t)
 		{
@@ -79,11 +59,5 @@ namespace UnityEngine
 		private Vector2 m_SizeDelta;
 
 		public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 	}
 }
