@@ -38,9 +38,15 @@ public abstract class ABlock : CachedMonoBehaviour
 		Y = data.Y;
 		Height = data.Height;
 
-		Transform.localPosition = new Vector3((X - Y) * TILE_WIDTH, (X + Y) * -TILE_DEPTH + Height * TILE_HEIGHT, 0f);
+		Transform.localPosition = GridToLocal(X, Y) + new Vector3(0f, Height * TILE_HEIGHT, 0f);
 
 		HandleInitialization();
+	}
+
+	/// <summary> Screen offset of a grid step: x+1 (NE) up-right, y+1 (SE) down-right. </summary>
+	public static Vector3 GridToLocal(int dx, int dy)
+	{
+		return new Vector3((dx + dy) * TILE_WIDTH, (dx - dy) * TILE_DEPTH, 0f);
 	}
 
 	protected virtual void HandleInitialization()

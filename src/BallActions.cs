@@ -119,12 +119,32 @@ public class SmallBounceMoveAction : ABallMoveAction
 	}
 }
 
+/// <summary> Moves onto a hole, then puts the ball on its reset block (CurrentLogicBlock when built). </summary>
+public abstract class AResetMoveAction : ABallMoveAction
+{
+	private readonly ABlock m_ResetBlock;
+
+	protected AResetMoveAction(ABlock hole, Ball ball) : base(hole, ball, 0.5f)
+	{
+		m_ResetBlock = ball.CurrentLogicBlock;
+	}
+
+	protected override void HandleUpdate(float t)
+	{
+		base.HandleUpdate(t);
+		if (t >= 1f)
+		{
+			m_Ball.Transform.localPosition = m_ResetBlock.BallPosition;
+		}
+	}
+}
+
 /// <summary> Splashes, then brings the ball back to its reset block. </summary>
-public class WaterResetMoveAction : ABallMoveAction
+public class WaterResetMoveAction : AResetMoveAction
 {
 	private readonly WaterBlock m_Water;
 
-	public WaterResetMoveAction(WaterBlock water, Ball ball) : base(ball.CurrentLogicBlock, ball, 0.5f)
+	public WaterResetMoveAction(WaterBlock water, Ball ball) : base(water, ball)
 	{
 		m_Water = water;
 	}
@@ -172,11 +192,11 @@ public class SetBallShadowVisibilityActon : ABallAction
 }
 
 /// <summary> Falls into the void, then brings the ball back to its reset block. </summary>
-public class VoidResetMoveAction : ABallMoveAction
+public class VoidResetMoveAction : AResetMoveAction
 {
 	private readonly VoidBlock m_Void;
 
-	public VoidResetMoveAction(VoidBlock voidBlock, Ball ball) : base(ball.CurrentLogicBlock, ball, 0.5f)
+	public VoidResetMoveAction(VoidBlock voidBlock, Ball ball) : base(voidBlock, ball)
 	{
 		m_Void = voidBlock;
 	}
@@ -185,6 +205,14 @@ public class VoidResetMoveAction : ABallMoveAction
 	{
 		base.Start();
 		m_Void.PlayVoidParticles();
-		m_Ball.SetShadowVisible(true);
+	}
+
+	protected override void HandleUpdate(float t)
+	{
+		base.HandleUpdate(t);
+		if (t >= 1f)
+		{
+			m_Ball.SetShadowVisible(true);
+		}
 	}
 }

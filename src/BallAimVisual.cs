@@ -11,10 +11,10 @@ public class BallAimVisual : MonoBehaviour
 		Vector3 offset = Vector3.zero;
 		switch (dir)
 		{
-			case EDirection.NE: offset = new Vector3(0.5f, -0.25f, 0f); break;
-			case EDirection.SW: offset = new Vector3(-0.5f, 0.25f, 0f); break;
-			case EDirection.SE: offset = new Vector3(-0.5f, -0.25f, 0f); break;
-			case EDirection.NW: offset = new Vector3(0.5f, 0.25f, 0f); break;
+			case EDirection.NE: offset = ABlock.GridToLocal(1, 0); break;
+			case EDirection.SW: offset = ABlock.GridToLocal(-1, 0); break;
+			case EDirection.SE: offset = ABlock.GridToLocal(0, 1); break;
+			case EDirection.NW: offset = ABlock.GridToLocal(0, -1); break;
 		}
 
 		transform.localPosition = offset;

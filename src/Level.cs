@@ -25,29 +25,18 @@ public class Level
 		Blocks[x, y] = block;
 	}
 
-	/// <summary> Puts the ball on the start block, or on the first safe block without one. </summary>
+	/// <summary> Puts the ball on the start block. </summary>
 	public void SetBall(Ball ball)
 	{
 		Ball = ball;
 
-		ABlock start = null;
 		foreach (ABlock block in Blocks)
 		{
 			if (block is StartBlock)
 			{
-				start = block;
-				break;
+				ball.ForcePosition(block, true);
+				return;
 			}
-
-			if (start == null && block != null && block.CanBeSafe)
-			{
-				start = block;
-			}
-		}
-
-		if (start != null)
-		{
-			ball.ForcePosition(start, true);
 		}
 	}
 

@@ -14,7 +14,7 @@ public class SpriteScroller : MonoBehaviour
 	/// <summary> Neighbouring blocks start at different points so their sprites join up. </summary>
 	public void Initialize(ABlock block)
 	{
-		m_Offset = (block.X - block.Y) * LENGTH * 0.5f;
+		m_Offset = ABlock.GridToLocal(block.X, block.Y).x * LENGTH;
 	}
 
 	private void Update()

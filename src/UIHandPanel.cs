@@ -97,6 +97,10 @@ public class UIHandPanel : AUIPanel
         m_Binder.Bind<UIButton>(uiCard.OnClick, HandleCardButtonClicked);
         uiCard.gameObject.SetActive(true);
         m_Cards[card] = uiCard;
+        foreach (Card c in SortedCards)
+        {
+            m_Cards[c].Transform.SetAsLastSibling();
+        }
     }
 
     private void HandleCardRemoved(Card card, bool force)

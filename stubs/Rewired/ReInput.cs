@@ -55,8 +55,6 @@ namespace Rewired
 		{
 			public static void Press(string action, ControllerType type)
 			{
-				UnityEngine.Engine.FrameEnded -= m_Player.ClearButtons;
-				UnityEngine.Engine.FrameEnded += m_Player.ClearButtons;
 				m_Player.PressButton(action);
 				controllers.SetActive(type);
 			}
@@ -74,7 +72,6 @@ namespace Rewired
 
 			public static void Reset()
 			{
-				UnityEngine.Engine.FrameEnded -= m_Player.ClearButtons;
 				m_Player.Reset();
 				controllers.Reset();
 			}
@@ -84,5 +81,10 @@ namespace Rewired
 
 		public static PlayerHelper players { get; } = new PlayerHelper();
 		public static ControllerHelper controllers { get; } = new ControllerHelper();
+
+		static ReInput()
+		{
+			UnityEngine.Engine.FrameEnded += m_Player.ClearButtons;
+		}
 	}
 }

@@ -54,33 +54,23 @@ namespace UnityEngine
 
 		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
-		public static void SetInt(string key, int value) => Set(key, value);
+		public static void SetInt(string key, int value) => Prefs[key] = value;
 
-		public static void SetString(string key, string value) => Set(key, value);
+		public static void SetString(string key, string value) => Prefs[key] = value;
 
-		public static void DeleteAll()
-		{
-			Prefs.Clear();
-			Save();
-		}
+		public static void DeleteAll() => Prefs.Clear();
 
 		public static void Save()
 		{
 			var text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Prefs)
 			{
-				string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
+				string type = pair.Value is int ? "int" : "string";
 				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t')
 					.Append(Escape(Convert.ToString(pair.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, text.ToString());
-		}
-
-		private static void Set(string key, object value)
-		{
-			Prefs[key] = value;
-			Save();
 		}
 
 		private static Dictionary<string, object> Load()
@@ -94,8 +84,7 @@ namespace UnityEngine
 					if (parts.Length == 3)
 					{
 						string value = Unescape(parts[2]);
-						s_Prefs[Unescape(parts[1])] = parts[0] == "int" ? int.Parse(value, CultureInfo.InvariantCulture)
-							: parts[0] == "float" ? float.Parse(value, CultureInfo.InvariantCulture) : value;
+						s_Prefs[Unescape(parts[1])] = parts[0] == "int" ? int.Parse(value, CultureInfo.InvariantCulture) : value;
 					}
 				}
 			}

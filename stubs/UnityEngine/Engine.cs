@@ -43,7 +43,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			Time.s_Time += 1.0 / 60.0;
 			Time.s_FrameCount++;
 			var behaviours = new List<MonoBehaviour>();
 			foreach (GameObject go in s_Objects)
@@ -92,7 +91,6 @@ namespace UnityEngine
 			s_DestroyQueue.Clear();
 			s_Coroutines.Clear();
 			s_BuildDepth = 0;
-			Time.s_Time = 0;
 			Time.s_FrameCount = 0;
 			SceneManager.Clear();
 			EventSystem.s_Systems.Clear();
@@ -154,7 +152,7 @@ namespace UnityEngine
 				c.m_Awoken = true;
 				Send(c, "Awake");
 			}
-			if (c is Behaviour b && b.enabled && !b.m_OnEnabled && !c.m_Destroyed && go.activeInHierarchy)
+			if (c is Behaviour b && !b.m_OnEnabled && !c.m_Destroyed && go.activeInHierarchy)
 			{
 				b.m_OnEnabled = true;
 				Send(c, "OnEnable");
@@ -175,7 +173,7 @@ namespace UnityEngine
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				if (c is MonoBehaviour mb)
-					StopCoroutines(mb, null);
+					StopCoroutines(mb);
 				if (c is Behaviour b)
 					Disable(b);
 			}
@@ -205,7 +203,7 @@ namespace UnityEngine
 				if (c is Transform)
 					return;
 				if (c is MonoBehaviour mb)
-					StopCoroutines(mb, null);
+					StopCoroutines(mb);
 				if (c is Behaviour b)
 					Disable(b);
 				if (c.m_Awoken)
@@ -252,10 +250,10 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_Coroutines)
-				if (ReferenceEquals(c.m_Owner, owner) && (routine == null || ReferenceEquals(c.m_Routine, routine)))
+				if (ReferenceEquals(c.m_Owner, owner))
 					c.m_Done = true;
 		}
 
@@ -290,10 +288,9 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static double s_Time;
 		internal static int s_FrameCount;
 
-		public static float time => (float)s_Time;
+		public static float time => (float)(s_FrameCount / 60.0);
 
 		public static float deltaTime => 1f / 60f;
 	}

@@ -100,7 +100,7 @@ namespace UnityEngine.EventSystems
 			Send<IPointerUpHandler>(targets, h => h.OnPointerUp(data));
 		}
 
-		private static bool Receives(Component c) => !c.m_Destroyed && c.m_GameObject.activeInHierarchy && !(c is Behaviour b && !b.enabled);
+		private static bool Receives(Component c) => !c.m_Destroyed && c.m_GameObject.activeInHierarchy;
 
 		private static void Send<T>(List<Component> targets, Action<T> call)
 		{

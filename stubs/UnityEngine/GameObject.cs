@@ -122,15 +122,9 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		private bool m_Enabled = true;
 		[NonSerialized] internal bool m_OnEnabled;
 
-		public bool enabled
-		{
-			get { return m_Enabled; }
-		}
-
-		public bool isActiveAndEnabled => m_Enabled && m_GameObject.activeInHierarchy;
+		public bool isActiveAndEnabled => m_GameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -62,14 +62,6 @@ namespace UnityEngine
 
 		private static Object Clone(Object original, Transform parent, bool hasParent)
 		{
-			if (original is ScriptableObject so)
-			{
-				var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-				CopyFields(so, copy, null);
-				copy.m_Name = so.m_Name + "(Clone)";
-				ScriptableObject.Wake(copy);
-				return copy;
-			}
 			GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
 			if (src is null || original.m_Destroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -138,7 +130,7 @@ namespace UnityEngine
 			if (value is null || value is string || value.GetType().IsValueType)
 				return value;
 			if (value is Object o)
-				return map != null && map.TryGetValue(o, out object copy) ? copy : o;
+				return map.TryGetValue(o, out object copy) ? copy : o;
 			if (value is Array array)
 			{
 				Array result = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
@@ -168,14 +160,9 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
-			Wake(so);
-			return so;
-		}
-
-		internal static void Wake(ScriptableObject so)
-		{
 			Engine.Send(so, "Awake");
 			Engine.Send(so, "OnEnable");
+			return so;
 		}
 	}
 }

@@ -38,6 +38,12 @@ namespace UnityEngine
 			Engine.Refresh(m_GameObject, was);
 		}
 
+		public void SetAsLastSibling()
+		{
+			m_Parent?.m_Children.Remove(this);
+			m_Parent?.m_Children.Add(this);
+		}
+
 		internal void MoveTo(Transform t)
 		{
 			t.m_GameObject = m_GameObject;
