@@ -9,11 +9,6 @@ public class CreditsTests : GameTest
 {
 	private static readonly string n = Environment.NewLine;
 
-	private static T Find<T>(string name) where T : Component
-	{
-		return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>(true)).First(c => c.name == name);
-	}
-
 	private static float ScrollBy(string line)
 	{
 		float y = Find<RectTransform>("Content").localPosition.y;

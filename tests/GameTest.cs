@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +25,12 @@ public abstract class GameTest
 	protected static string Show()
 	{
 		return GameHost.Show();
+	}
+
+	/// <summary> The scene object named name with a T, active or not. </summary>
+	protected static T Find<T>(string name) where T : Component
+	{
+		return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>(true)).First(c => c.name == name);
 	}
 
 	private static string Capture(Action action)

@@ -49,7 +49,7 @@ public class LevelEndTests : GameTest
 		Assert.Contains("[audio] stop music_meadow", back);
 		Assert.Contains("scene: menu", Show());
 		Assert.Contains("selected: Meadow2", Show());
-		Image circle = Engine.Roots.SelectMany(root => root.GetComponentsInChildren<Image>(true)).First(image => image.name == "Circle");
+		Image circle = Find<Image>("Circle");
 		Assert.Equal(GameData.Select.Worlds[0].Palette.BackgroundColor, circle.color);
 	}
 

@@ -11,11 +11,6 @@ public class MenuTests : GameTest
 	const string Meadow = "Meadow1 Meadow2 MeadowBonus Options", Canyon = "Canyon1 Canyon2 CanyonBonus Options";
 	const string LevelSelect = "panels: LevelSelectPanel MainMenuHorizontal\n", Options = "panels: MainMenuHorizontal OptionsPanel\n";
 
-	static T Find<T>(string name) where T : Component
-	{
-		return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>(true)).First(c => c.name == name);
-	}
-
 	[Theory]
 	[InlineData("1920x1080", "MeadowBonus Options Credits MoreGames Achievements Quit\n", 0)]
 	[InlineData("2048x1536", "MeadowBonus Options Credits MoreGames Achievements\n", 0)]
