@@ -60,7 +60,7 @@ public class CreditsUIManager : AModule
 			return;
 		}
 
-		float factor = Mathf.Clamp(Input.mouseScrollDelta.y, -1f, 1f);
+		float factor = Mathf.Clamp(-Input.mouseScrollDelta.y, -1f, 1f);
 		if (player != null)
 		{
 			factor += player.GetAxis(SCROLL_AXIS);

@@ -29,6 +29,8 @@ public class CreditsTests : GameTest
 
 		float idle = ScrollBy("wait 1");
 		Assert.True(idle > 0f);
+		Assert.True(ScrollBy("scroll -1; scroll -1; scroll -1") > ScrollBy("wait 0; wait 0; wait 0") * 1.5f);
+		Assert.True(ScrollBy("scroll 1; scroll 1; scroll 1; scroll 1; scroll 1; scroll 1") < 0f);
 		Assert.True(ScrollBy("stick NE") > idle * 10f);
 		Assert.True(ScrollBy("stick SE") < -idle * 10f);
 

@@ -45,7 +45,7 @@ public class LevelEndTests : GameTest
 		string back = Run("press START; show; show");
 		Assert.Contains("[analytics] LevelQuit Meadow2 seconds_played=", back);
 		Assert.Contains(" moves=1 moves_total=1 restart_count=1\n", back);
-		Assert.Contains("camera: size=6.25 at=1,14.5 background=#A8DDB5 plane at=-0.03,-0.435", back);
+		Assert.Contains("camera: size=6.25 at=1,14.5 background=#A8DDB5 plane at=0.97,14.065", back);
 		Assert.Contains("[audio] stop music_meadow", back);
 		Assert.Contains("scene: menu", Show());
 		Assert.Contains("selected: Meadow2", Show());
@@ -55,9 +55,9 @@ public class LevelEndTests : GameTest
 
 	/// <summary> Each layout's camera data, the level zoom on the base zoom, the colour set at once from the menu. </summary>
 	[Theory]
-	[InlineData("1920x1080", "size=6 at=0.5,-0.5 background=#A8DDB5 plane at=-0.015,0.015", "size=6.25 at=1,14.5")]
-	[InlineData("1080x1920", "size=5.5 at=0.25,-0.75 background=#A8DDB5 plane at=-0.008,0.023", "size=6 at=0.5,15.5")]
-	[InlineData("1080x2340", "size=6 at=0.25,-1 background=#A8DDB5 plane at=-0.008,0.03", "size=6.5 at=0.5,16.5")]
+	[InlineData("1920x1080", "size=6 at=0.5,-0.5 background=#A8DDB5 plane at=0.485,-0.485", "size=6.25 at=1,14.5")]
+	[InlineData("1080x1920", "size=5.5 at=0.25,-0.75 background=#A8DDB5 plane at=0.243,-0.728", "size=6 at=0.5,15.5")]
+	[InlineData("1080x2340", "size=6 at=0.25,-1 background=#A8DDB5 plane at=0.243,-0.97", "size=6.5 at=0.5,16.5")]
 	public void CameraUsesTheLayoutsDataAndZoom(string screen, string game, string nextIntro)
 	{
 		Boot(screen);

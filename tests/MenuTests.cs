@@ -67,6 +67,10 @@ public class MenuTests : GameTest
 		Assert.Contains("sfx_ButtonInvalid", Run("click NextWorldButton"));
 		Run("drag 300 540 1000 540");
 		Assert.Contains(Canyon, Show());
+
+		Boot("1080x2340");
+		Run("drag 900 1000 200 1000");
+		Assert.Contains(Canyon, Show());
 	}
 
 	[Fact]

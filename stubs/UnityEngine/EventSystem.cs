@@ -22,8 +22,6 @@ namespace UnityEngine.EventSystems
 
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
-	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
 	public class BaseEventData
@@ -60,7 +58,6 @@ namespace UnityEngine.EventSystems
 			if (m_Selected != selected)
 			{
 				var data = new BaseEventData(this);
-				Execute<IDeselectHandler>(m_Selected, h => h.OnDeselect(data));
 				m_Selected = selected;
 				Execute<ISelectHandler>(selected, h => h.OnSelect(data));
 			}

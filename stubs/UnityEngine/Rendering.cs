@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine: camera, sprites, animator and particle systems, holding the state that is read back.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,47 +25,32 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		private readonly Dictionary<string, bool> m_Parameters = new Dictionary<string, bool>();
-
 		public bool isInitialized => m_Awoken && isActiveAndEnabled;
 
-		public void SetTrigger(string name) => m_Parameters[name] = true;
+		public void SetTrigger(string name) { }
 
-		public void Rebind() => m_Parameters.Clear();
+		public void Rebind() { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		[NonSerialized] private bool m_Playing;
-		[NonSerialized] private bool m_HasParticles;
-		private bool m_Emitting = true;
 
 		public bool isPlaying => m_Playing;
 
-		public EmissionModule emission => new EmissionModule(this);
+		public EmissionModule emission => new EmissionModule();
 
-		public void Play()
-		{
-			m_Playing = true;
-			m_HasParticles |= m_Emitting;
-		}
+		public void Play() => m_Playing = true;
 
 		public void Stop() => m_Playing = false;
 
-		public void Clear() => m_HasParticles = false;
+		public void Clear() { }
 
 		public struct EmissionModule
 		{
-			private readonly ParticleSystem m_System;
-
-			internal EmissionModule(ParticleSystem system)
-			{
-				m_System = system;
-			}
-
 			public bool enabled
 			{
-				set { m_System.m_Emitting = value; }
+				set { }
 			}
 		}
 	}
