@@ -309,7 +309,7 @@ public class LevelManager : AModule
 		LastAddedCardID = 0;
 		CurrentCards = new List<Card>();
 
-		var cardsSplit = cardData.Split(COLUMN_DELIMITER);
+		var cardsSplit = cardData.Split(COLUMN_DELIMITER, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < cardsSplit.Length; i++)
 		{
             int pos = 0;

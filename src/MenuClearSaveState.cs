@@ -58,7 +58,10 @@ public class MenuClearSaveState : AGameState
 
     protected override void HandleLeave(AState nextState)
     {
-        m_Panel.Hide();
+        if(m_Panel != null)
+        {
+            m_Panel.Hide();
+        }
 
         base.HandleLeave(nextState);
     }

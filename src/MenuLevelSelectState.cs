@@ -80,6 +80,11 @@ public class MenuLevelSelectState : AGameState
 		}
 		
 		m_ShouldHidePanel = true;
+
+		ReInput.ControllerHelper controllers = ReInput.controllers;
+		if (controllers != null)
+			controllers.RemoveLastActiveControllerChangedDelegate(HandleInputSourceChanged);
+
 		base.HandleLeave(nextState);
     }
 	#endregion

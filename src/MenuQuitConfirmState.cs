@@ -58,9 +58,8 @@ public class MenuQuitConfirmState : AGameState
 	
 	protected override void HandleLeave(AState nextState)
 	{
-		// Called without a null check, so a state entered with no panel reaches this with m_Panel
-		// null.
-		m_Panel.Hide(false, true);
+		if (m_Panel != null)
+			m_Panel.Hide(false, true);
 		base.HandleLeave(nextState);
 	}
 	#endregion

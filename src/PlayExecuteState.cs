@@ -62,7 +62,8 @@ public class PlayExecuteState : AGameState
     {
         m_Card = null;
         m_Direction = EDirection.None;
-        m_Binder.Unbind(m_TopPanel.OnUndoClicked, HandleUndoClicked);
+        if (m_TopPanel != null)
+            m_Binder.Unbind(m_TopPanel.OnUndoClicked, HandleUndoClicked);
         base.HandleLeave(nextState);
     }
     #endregion

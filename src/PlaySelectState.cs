@@ -126,11 +126,13 @@ public class PlaySelectState : AGameState
 	
 	private void UpdateCardInput(Player player)
 	{
-		// No null check on player here, unlike the other input methods.
-		if (player.GetButtonDown(InputManager.ACT_LB))
-			ChangeCardSelection(-1);
-		else if (player.GetButtonDown(InputManager.ACT_RB))
-			ChangeCardSelection(1);
+		if (player != null)
+		{
+			if (player.GetButtonDown(InputManager.ACT_LB))
+				ChangeCardSelection(-1);
+			else if (player.GetButtonDown(InputManager.ACT_RB))
+				ChangeCardSelection(1);
+		}
     }
 
 	/// <summary>

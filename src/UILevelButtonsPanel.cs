@@ -87,6 +87,7 @@ public class UILevelButtonsPanel : AUICarouselElement
             Destroy(lb.gameObject);
         }
         m_ActiveButtons.Clear();
+        m_Binder.Unbind();
     }
 
     private void HandleLevelButtonSelected(UIButton button)

@@ -177,7 +177,7 @@ public class UILevelSelectPanel : AUIPanel
             {
                 int curRow = Mathf.FloorToInt((float)currentLevelButtonIndex / 3f);
                 int idx = curRow * 3;
-                if (newWorldData.Levels.Count > idx)
+                if (idx >= 0 && newWorldData.Levels.Count > idx)
                 {
                     SelectLevelButton(newWorldData.Levels[idx]);
                 }
@@ -213,7 +213,7 @@ public class UILevelSelectPanel : AUIPanel
             {
                 int curRow = Mathf.FloorToInt((float)currentLevelButtonIndex / 3f);
                 int idx = curRow * 3 + 2;
-                if (newWorldData.Levels.Count > idx)
+                if (idx >= 0 && newWorldData.Levels.Count > idx)
                 {
                     SelectLevelButton(newWorldData.Levels[idx]);
                 }
@@ -320,7 +320,7 @@ public class UILevelSelectPanel : AUIPanel
     {
         SelectedLevelButton = button;
 
-        var world = button.Level.ParentWorld;
+        var world = button != null ? button.Level.ParentWorld : null;
         if (world != null)
         {
             int idx = m_Data.Worlds.IndexOf(world);
@@ -358,7 +358,7 @@ public class UILevelSelectPanel : AUIPanel
         m_WorldCarousel.SetTargetPosition(idx);
 
         var vars = Rewired.ReInput.controllers.GetLastActiveControllerType();
-        if (vars != Rewired.ControllerType.Joystick || vars != Rewired.ControllerType.Keyboard)
+        if (worldData.Levels.Count > 0 && (vars != Rewired.ControllerType.Joystick || vars != Rewired.ControllerType.Keyboard))
         {
             var levelData = worldData.Levels[0];
             SelectLevelButton(levelData);

@@ -34,7 +34,10 @@ public class UIMainMenuSideButton : UIMainMenuButton
 
 	public void SetHighlight(bool set)
 	{
-		m_Highlight?.gameObject.SetActive(set);
+		if (m_Highlight != null)
+		{
+			m_Highlight.gameObject.SetActive(set);
+		}
 	}
 
 	public void SetGamepad(Sprite gamepadIcon)

@@ -218,6 +218,7 @@ public class UIMenuCreditsPanel : AUIPanel
                 Destroy(obj);
             }
         }
+        m_CreditsObjects.Clear();
     }
 
     /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
+using Assets.SimpleLocalization;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +16,19 @@ public abstract class GameTest
 	protected string Boot(string screen = "1920x1080")
 	{
 		return Capture(() => GameHost.Boot(new[] { "--screen", screen, "--save", SaveDir }));
+	}
+
+	/// <summary> Boots again, after Boot, on a copy of the game data whose levels.json edit changed. </summary>
+	protected void BootWithLevels(Action<JsonNode> edit)
+	{
+		string src = Path.GetDirectoryName(LocalizationManager.CsvPath), data = Path.Combine(SaveDir, "data");
+		Directory.CreateDirectory(data);
+		foreach (string file in Directory.GetFiles(src))
+			File.Copy(file, Path.Combine(data, Path.GetFileName(file)), true);
+		JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(src, "levels.json")));
+		edit(json);
+		File.WriteAllText(Path.Combine(data, "levels.json"), json.ToJsonString());
+		Capture(() => GameHost.Boot(new[] { "--save", SaveDir, "--data", data }));
 	}
 
 	/// <summary> Runs each line as the host does; returns everything printed. </summary>

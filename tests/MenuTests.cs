@@ -1,7 +1,6 @@
-using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
-using Assets.SimpleLocalization;
 using SolneVel;
 using UnityEngine;
 using Xunit;
@@ -77,19 +76,14 @@ public class MenuTests : GameTest
 	public void WorldChangesKeepTheRow()
 	{
 		Boot();
-		string data = Path.Combine(SaveDir, "data");
-		Directory.CreateDirectory(data);
-		string src = Path.GetDirectoryName(LocalizationManager.CsvPath);
-		foreach (string file in Directory.GetFiles(src))
-			File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
-		JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(src, "levels.json")));
-		foreach (string name in new[] { "M4", "M5", "M6", "C4" })
-			json["Levels"][name] = json["Levels"]["Meadow1"].DeepClone();
-		json["Worlds"][0]["BonusLevels"] = new JsonArray("MeadowBonus", "M4", "M5", "M6");
-		json["Worlds"][1]["BonusLevels"] = new JsonArray("CanyonBonus", "C4");
-		File.WriteAllText(Path.Combine(data, "levels.json"), json.ToJsonString());
 		GolfManager.Instance.Save.LastPlayedLevel = "1-5";
-		GameHost.Boot(new[] { "--save", SaveDir, "--data", data });
+		BootWithLevels(json =>
+		{
+			foreach (string name in new[] { "M4", "M5", "M6", "C4" })
+				json["Levels"][name] = json["Levels"]["Meadow1"].DeepClone();
+			json["Worlds"][0]["BonusLevels"] = new JsonArray("MeadowBonus", "M4", "M5", "M6");
+			json["Worlds"][1]["BonusLevels"] = new JsonArray("CanyonBonus", "C4");
+		});
 
 		Assert.Contains("selected: M5\n", Show());
 		Run("press RB");
@@ -101,6 +95,15 @@ public class MenuTests : GameTest
 		Run("press RB");
 		Assert.Contains("sfx_ButtonInvalid", Run("press RB"));
 		Assert.Contains("selected: C4\n", Show());
+
+		Boot();
+		BootWithLevels(json =>
+		{
+			foreach (string name in new[] { "Empty2", "Empty1" })
+				json["Worlds"].AsArray().Insert(0, JsonNode.Parse("{\"Name\":\"" + name + "\",\"Index\":0,\"BackgroundColor\":\"#FFFFFF\",\"BGMusic\":\"m\",\"BaseLevels\":[],\"BonusLevels\":[]}"));
+		});
+		Run("press RB", "press LB", "press RB", "press RB");
+		Assert.Contains("selected: Meadow1\n", Show());
 	}
 
 	[Fact]
@@ -137,6 +140,8 @@ public class MenuTests : GameTest
 		string s = Show();
 		Assert.Contains(Options, s);
 		Assert.Contains("selected: ClearSaveButton\n", s);
+		Run("stick NE; stick NONE");
+		Assert.Contains("selected: ClearSaveButton\n", Show());
 		Run("click ClearSaveButton", "click NoButton", "press X");
 		Assert.Contains("texts: 1 | 6 |", Show());
 
@@ -145,6 +150,10 @@ public class MenuTests : GameTest
 		s = Show();
 		Assert.Contains("selected: Meadow1\n", s);
 		Assert.Contains("texts: 0 | 6 |", s);
+
+		typeof(MenuUIManager).GetField("m_ClearSavePanel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GolfManager.Instance.Menu.UI, null);
+		Run("press X", "click ClearSaveButton");
+		Assert.Contains("selected: ClearSaveButton\n", Show());
 	}
 
 	[Theory]

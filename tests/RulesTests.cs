@@ -56,5 +56,13 @@ public class RulesTests : GameTest
 		Assert.Contains("hand: [0,1] 0,2 2,0 1,2", hands);
 		Assert.Contains("hand: 0,1 0,2 2,0 [1,2]", Run("press LB") + Show());
 		Assert.Contains("hand: [0,1] 0,2 2,0 1,2", Run("press RB") + Show());
+
+		BootWithLevels(json =>
+		{
+			json["Levels"]["Meadow1"]["Cards"] = "0,3;";
+			json["Levels"]["Meadow2"]["Cards"] = "";
+		});
+		Assert.Contains("hand: [0,3]\n", Run("click Meadow1") + Show());
+		Assert.Contains("hand: \n", Run("console loadlevel Meadow2") + Show());
 	}
 }

@@ -34,6 +34,11 @@ namespace Rewired
 				m_Changed += callback;
 			}
 
+			public void RemoveLastActiveControllerChangedDelegate(Action<Controller> callback)
+			{
+				m_Changed -= callback;
+			}
+
 			internal void Reset()
 			{
 				m_LastActive = new Controller(ControllerType.Keyboard);
