@@ -174,12 +174,12 @@ public class BallBlinkAction : ABallAction
 	}
 }
 
-public class SetBallShadowVisibilityActon : ABallAction
+public class SetBallShadowVisibilityAction : ABallAction
 {
 	private readonly Ball m_Ball;
 	private readonly bool m_Visible;
 
-	public SetBallShadowVisibilityActon(Ball ball, bool visible)
+	public SetBallShadowVisibilityAction(Ball ball, bool visible)
 	{
 		m_Ball = ball;
 		m_Visible = visible;

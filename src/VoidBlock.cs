@@ -32,7 +32,7 @@ public class VoidBlock : ABlock
 	/// </summary>
 	protected override void HandleEnter(Ball ball)
 	{
-		ball.AddAction(new SetBallShadowVisibilityActon(ball, false));
+		ball.AddAction(new SetBallShadowVisibilityAction(ball, false));
 		ball.AbsorbMove();
 
 		//Return back to safe block.
