@@ -301,7 +301,7 @@ public class LevelManager : AModule
 	}
 
 	/// <summary>
-	/// The layout is "pos,normal;pos,normal;...". A missing field stays 0, and an item that is not
+	/// The layout is "air,roll;air,roll;...". A missing field stays 0, and an item that is not
 	/// a number makes int.Parse throw. IDs count up from 0 in the order the cards are listed.
 	/// </summary>
 	private void GenerateCards(string cardData)
@@ -312,18 +312,18 @@ public class LevelManager : AModule
 		var cardsSplit = cardData.Split(COLUMN_DELIMITER, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < cardsSplit.Length; i++)
 		{
-            int pos = 0;
-            int normal = 0;
+            int air = 0;
+            int roll = 0;
 			var split = cardsSplit[i].Split(ITEM_DELIMITER);
 			if (split.Length > 0)
 			{
-				pos = int.Parse(split[0]);
+				air = int.Parse(split[0]);
 			}
 			if (split.Length > 1)
             {
-                normal = int.Parse(split[1]);
+                roll = int.Parse(split[1]);
             }
-			var card = new Card(LastAddedCardID++, pos, normal);
+			var card = new Card(LastAddedCardID++, air, roll);
 			AddCard(card);
 		}
 	}
