@@ -175,7 +175,7 @@ public class UILevelSelectPanel : AUIPanel
             WorldData newWorldData = m_Data.Worlds[newWorldIndex];
             if (newWorldData != null)
             {
-                int curRow = Mathf.FloorToInt((float)currentLevelButtonIndex / 3f);
+                int curRow = Mathf.FloorToInt(currentLevelButtonIndex / 3f);
                 int idx = curRow * 3;
                 if (idx >= 0 && newWorldData.Levels.Count > idx)
                 {
@@ -211,7 +211,7 @@ public class UILevelSelectPanel : AUIPanel
             WorldData newWorldData = m_Data.Worlds[newWorldIndex];
             if (newWorldData != null)
             {
-                int curRow = Mathf.FloorToInt((float)currentLevelButtonIndex / 3f);
+                int curRow = Mathf.FloorToInt(currentLevelButtonIndex / 3f);
                 int idx = curRow * 3 + 2;
                 if (idx >= 0 && newWorldData.Levels.Count > idx)
                 {
@@ -247,8 +247,7 @@ public class UILevelSelectPanel : AUIPanel
 
                 if (selectedWorldData != null)
                 {
-                    int idx = selectedWorldData.Levels.IndexOf(selectedLevelData);
-                    return idx;
+                    return selectedWorldData.Levels.IndexOf(selectedLevelData);
                 }
             }
         }
@@ -357,8 +356,8 @@ public class UILevelSelectPanel : AUIPanel
         int idx = m_Data.Worlds.IndexOf(worldData);
         m_WorldCarousel.SetTargetPosition(idx);
 
-        var vars = Rewired.ReInput.controllers.GetLastActiveControllerType();
-        if (worldData.Levels.Count > 0 && (vars != Rewired.ControllerType.Joystick || vars != Rewired.ControllerType.Keyboard))
+        var controllerType = Rewired.ReInput.controllers.GetLastActiveControllerType();
+        if (worldData.Levels.Count > 0 && (controllerType != Rewired.ControllerType.Joystick || controllerType != Rewired.ControllerType.Keyboard))
         {
             var levelData = worldData.Levels[0];
             SelectLevelButton(levelData);
