@@ -55,7 +55,7 @@ public class UIMenuCreditsPanel : AUIPanel
 
     private GameObject                  m_SpecialLevelButton;
 
-    private float                       m_scrollSpeed = DEFAULT_SCROLL_SPEED;
+    private float                       m_ScrollSpeed = DEFAULT_SCROLL_SPEED;
     private const float                 DEFAULT_SCROLL_SPEED = 50f;
     private const float                 MAX_SCROLL_SPEED = 1500f;
 
@@ -228,18 +228,17 @@ public class UIMenuCreditsPanel : AUIPanel
     /// </summary>
     public void UpdateScrollSpeed(float factor)
     {
-        m_scrollSpeed = Mathf.Lerp(DEFAULT_SCROLL_SPEED, MAX_SCROLL_SPEED, Mathf.Abs(factor)) * Mathf.Sign(factor);
+        m_ScrollSpeed = Mathf.Lerp(DEFAULT_SCROLL_SPEED, MAX_SCROLL_SPEED, Mathf.Abs(factor)) * Mathf.Sign(factor);
     }
 
     private void UpdateScroll()
     {
         if (m_CreditsDir != null)
         {
-            RectTransform rt = m_CreditsDir.transform as RectTransform;
-            var pos = rt.localPosition;
+            var pos = m_CreditsDir.localPosition;
             // Positive speed moves the content up, like rolling credits.
-            pos.y += Time.deltaTime * m_scrollSpeed;
-            rt.localPosition = pos;
+            pos.y += Time.deltaTime * m_ScrollSpeed;
+            m_CreditsDir.localPosition = pos;
         }
     }
 
