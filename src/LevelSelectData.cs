@@ -114,7 +114,6 @@ public class LevelSelectData : ScriptableObject
 	/// </summary>
 	public WorldData GetNextWorld(WorldData data)
 	{
-		WorldData nextWorld = null;
 		for (int i = 0; i < Worlds.Count - 1; i++)
 		{
             if (data == Worlds[i])
@@ -122,7 +121,7 @@ public class LevelSelectData : ScriptableObject
 				return Worlds[i + 1];
 			}
 		}
-		return nextWorld;
+		return null;
 	}
 
 	/// <summary>
